@@ -1,0 +1,29 @@
+using System.Linq;
+using UnityEngine;
+
+
+namespace Project01.Assets.Scripts.Models.Factories
+{
+    class HighQualityCart : AbstractCart
+    {
+        internal override GameObject GetCartPrefab(Transform transform)
+        {
+            CartPrefab = Object.Instantiate(Resources.Load(Constants.HighQualityCartPrefab), transform.position, transform.rotation) as GameObject;
+
+            return CartPrefab;
+
+
+
+        }
+
+        internal override void SetCartColorTexture(Texture texture)
+        {
+
+            TexturedCharacter = CartPrefab.GetComponentsInChildren<Transform>()
+                    .FirstOrDefault(c => c.gameObject.name == "rostro");
+         
+            SetTexture(texture);
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Project01.Assets.Scripts.Models.Factories
+{
+    class MediumQualityFallingObject : FallingObject
+    {
+        internal override Rigidbody Rigidbody
+        {
+            get { return _fallingObject.transform.GetChild(0).rigidbody; }
+        }
+    }
+}
