@@ -33,19 +33,19 @@ namespace Project01.Assets.Scripts.Controllers
         [UsedImplicitly]
         private void Update()
         {
-            if (Input.GetKeyDown("1"))
+            if (UnityEngine.Input.GetKeyDown("1"))
             {
                 camera1.enabled = true;
                 camera2.enabled = false;
                 camera3.enabled = false;
             }
-            else if (Input.GetKeyDown("2"))
+            else if (UnityEngine.Input.GetKeyDown("2"))
             {
                 camera1.enabled = false;
                 camera2.enabled = true;
                 camera3.enabled = false;
             }
-            else if (Input.GetKeyDown("3"))
+            else if (UnityEngine.Input.GetKeyDown("3"))
             {
                 camera1.enabled = false;
                 camera2.enabled = false;

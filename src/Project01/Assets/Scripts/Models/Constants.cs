@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Gartazo.Bubbles;
-using Project01.Scripts;
 using UnityEngine;
 
 

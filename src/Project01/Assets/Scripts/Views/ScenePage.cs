@@ -6,6 +6,7 @@ using Project01.Assets.Scripts.Controllers.IO;
 using Project01.Assets.Scripts.Models;
 using SmartLocalization;
 using UnityEngine;
+using static UnityEngine.Object;
 using Color = UnityEngine.Color;
 using Constants = Project01.Assets.Scripts.Models.Constants;
 using Debug = UnityEngine.Debug;
@@ -67,7 +68,7 @@ namespace Project01.Assets.Scripts.Views
             menuButton = new FButton(Constants.SmallRectangularButton_Normal,
                 Constants.SmallRectangularButton_Down,
                 Constants.SmallRectangularButton_Over,
-                Constants.SoundButtonClick)
+                Constants.ButtonClickSound)
             {
                 anchorX = 0,
                 anchorY = 1, scale = 0.85f,
@@ -81,7 +82,7 @@ namespace Project01.Assets.Scripts.Views
             pauseButton = new FButton(Constants.StandardSquaredButton_Normal,
                 Constants.StandardSquaredButton_Down,
                 Constants.StandardSquaredButton_Over,
-                Constants.SoundButtonClick)
+                Constants.ButtonClickSound)
             {
                 anchorY = 1,
                 scale = 0.85f,
@@ -194,7 +195,7 @@ namespace Project01.Assets.Scripts.Views
             okComingBonusButton = new FButton(Constants.StandardRectangularButton_Normal,
                 Constants.StandardRectangularButton_Down,
                 Constants.StandardRectangularButton_Over,
-                Constants.SoundButtonClick)
+                Constants.ButtonClickSound)
             {
                 anchorX = 0.5f,
                 anchorY = 0,
@@ -281,7 +282,7 @@ namespace Project01.Assets.Scripts.Views
                     RemoveChild(scoreBoardPopUp);
                     okScoreButton.SignalRelease -= HandleButtonRelease;
 
-                    FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100);
+                    FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100f);
 
                     if (History.Instance.IsCampaignSelected &&
                         History.Instance.PlayingScenario.Id == History.Instance.Scenarios.Count - 1)
@@ -292,7 +293,7 @@ namespace Project01.Assets.Scripts.Views
                         returnFromChampionPageButton = new FButton(Constants.StandardRectangularButton_Normal,
                             Constants.StandardRectangularButton_Down,
                             Constants.StandardRectangularButton_Over,
-                            Constants.SoundButtonClick)
+                            Constants.ButtonClickSound)
                         {
                             anchorX = 0.5f,
                             anchorY = 0,
@@ -350,7 +351,7 @@ namespace Project01.Assets.Scripts.Views
                     returnFromChampionPageButton.SignalRelease -= HandleButtonRelease;
                     RemoveChild(championPage);
 
-                    FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100);
+                    FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100f);
                     GameStarter.Instance.SwitchToNewPage(new OptionsPage());
                 }
             }
@@ -604,7 +605,7 @@ namespace Project01.Assets.Scripts.Views
             RemoveChild(nextBall);
             RemoveChild(fnode);
             DestroyScenaryObjects();
-            FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100);
+            FSoundManager.PlayMusic(AudioManager.Instance.GetNextTrack(), GameInfo.Instance.MusicVolume/100f);
             GameStarter.Instance.SwitchToNewPage(SelectModePage.Instance);
         }
 
@@ -624,7 +625,7 @@ namespace Project01.Assets.Scripts.Views
             okScoreButton = new FButton(Constants.StandardRectangularButton_Normal,
                 Constants.StandardRectangularButton_Down,
                 Constants.StandardRectangularButton_Over,
-                Constants.SoundButtonClick)
+                Constants.ButtonClickSound)
             {
                 anchorX = 0.5f,
                 anchorY = 0,

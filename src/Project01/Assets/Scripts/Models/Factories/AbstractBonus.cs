@@ -1,4 +1,3 @@
-using Project01.Scripts;
 using UnityEngine;
 
 namespace Project01.Assets.Scripts.Models.Factories

@@ -1,4 +1,3 @@
-using Project01.Assets.Scripts.Utils;
 using UnityEngine;
 
 namespace Project01.Assets.Scripts.Models.Factories

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Project01.Assets.Scripts.Controllers;
 using Random = UnityEngine.Random;
-using Project01.Assets.Scripts.Utils;
 
 namespace Project01.Assets.Scripts.Models.Factories
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project01.Assets.Scripts.Utils;
 
 namespace Project01.Assets.Scripts.Models.Factories
 {
