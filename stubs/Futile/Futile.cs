@@ -58,25 +58,30 @@ public class Futile : MonoBehaviour
 
     /// <summary>
     /// A tap from the host: the topmost button that is visible, with all its containers, and
-    /// enabled, and whose label reads the caption (a button without a label by its element name),
-    /// plays its click sound and raises SignalRelease. False when no such button is there.
+    /// enabled, and whose label reads the caption (a button without a label by its element name).
+    /// False when no such button is there.
     /// </summary>
     public static bool Tap(string caption)
     {
         var button = stage.VisitAll(true).OfType<FButton>()
             .LastOrDefault(b => b.isEnabled && (b.label != null ? b.label.text == caption : b.upElementName == caption));
-        if (button == null)
+        if (button != null)
         {
-            return false;
+            Tap(button);
         }
 
+        return button != null;
+    }
+
+    /// <summary>A tap on the button: it plays its click sound and raises SignalRelease.</summary>
+    public static void Tap(FButton button)
+    {
         if (!string.IsNullOrEmpty(button.clickSoundName))
         {
             FSoundManager.PlaySound(button.clickSoundName);
         }
 
         button.Release();
-        return true;
     }
 }
 

@@ -255,7 +255,11 @@ namespace UnityEngine
 
         public static void DeleteAll()
         {
-            File.Delete(path);
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
+
             values = null;
         }
 
