@@ -59,6 +59,13 @@ namespace Project01.Tests
             goal.AddComponent<Collider>();
             Resources.Add("Prefabs/GoalLine", goal);
 
+            for (int i = 6; i <= 15; i++)
+            {
+                var obstructor = new GameObject("Obstructor " + i);
+                Child(obstructor, "Obstructor", "Track").AddComponent<Renderer>();
+                Resources.Add("Prefabs/Tracks/Obstructor " + i, obstructor);
+            }
+
             foreach (var path in new[] { Constants.OuterSceneryTextureMaterial, Constants.InnerSceneryTextureMaterial, Constants.FloorTextureMaterial, Constants.OutsideTrackTextureMaterial })
             {
                 Resources.Add(path, new Material());

@@ -62,6 +62,11 @@ namespace UnityEngine
             return gameObject != null ? Engine.Clone(gameObject, position, rotation) : Instantiate(original);
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return Engine.objects.SelectMany(o => o.components.OfType<T>()).ToArray();
+        }
+
         public static void Destroy(Object obj)
         {
             Destroy(obj, 0f);

@@ -167,12 +167,13 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            var type = systemTypeInstance ?? typeof(GameObject);
             Object asset;
-            if (assets.TryGetValue(path, out asset) && type.IsInstanceOfType(asset))
+            if (assets.TryGetValue(path, out asset) && (systemTypeInstance == null || systemTypeInstance.IsInstanceOfType(asset)))
             {
                 return asset;
             }
+
+            var type = systemTypeInstance ?? typeof(GameObject);
 
             var key = path + "|" + type.Name;
             if (!assets.TryGetValue(key, out asset))
