@@ -1,4 +1,5 @@
 using System.Linq;
+using Aubergine;
 using Project01.Assets.Scripts.Controllers;
 using Project01.Assets.Scripts.Models;
 using UnityEngine;
@@ -159,9 +160,10 @@ namespace Project01.Tests
 
             var wrongCart = LaunchCart();
             Engine.Step();
-            wrongCart.GetComponent<Cart>().BallColor = new BallColor { Id = colour.Id + 1 };
             Engine.Run(0.7f);
-            Hit(Fire(), wrongCart);
+            var wrongShot = Fire();
+            wrongCart.GetComponent<Cart>().BallColor = new BallColor { Id = wrongShot.GetComponent<Projectile>().BallColor.Id + 1 };
+            Hit(wrongShot, wrongCart);
             Assert.Equal("1/8", World.Texts()[2]);
             Assert.Contains("Wrong Hit", FSoundManager.soundsPlayed);
             Engine.Run(1.4f);
@@ -330,6 +332,82 @@ namespace Project01.Tests
             Input.PressKey("1");
             Engine.Step();
             Assert.Equal(new[] { true, false, false }, cameras.Select(c => c.enabled));
+        }
+
+        [Fact]
+        public void CameraBonusesLastTenSecondsAndTryingAgainUndoesThemAtOnce()
+        {
+            World.Play(0);
+            var camera = GameObject.Find("Main Camera");
+            var effects = new Behaviour[] { camera.GetComponent<PP_DreamBlurColor>(), camera.GetComponent<PP_NightVisionV2>(), camera.GetComponent<PP_Pulse>() };
+            foreach (var bonus in new[] { BonusTypes.Blur, BonusTypes.NightVision, BonusTypes.Pulse, BonusTypes.FreezeShooter })
+            {
+                BonusManager.Instance.Execute(bonus);
+            }
+
+            Assert.All(effects, e => Assert.True(e.enabled));
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(9.9f);
+            Assert.Equal(1f, camera.transform.position.y, 3);
+            Assert.All(effects, e => Assert.True(e.enabled));
+            Engine.Run(0.2f);
+            Assert.All(effects, e => Assert.False(e.enabled));
+            Assert.True(camera.transform.position.y > 1f);
+
+            BonusManager.Instance.Execute(BonusTypes.Pulse);
+            BonusManager.Instance.Execute(BonusTypes.UpsideDown);
+            SceneManager.Instance.TryAgain();
+            Assert.False(effects[2].enabled);
+            Assert.Equal(new Vector3(0, 1, -10), camera.transform.position);
+            Assert.Equal(Vector3.up, camera.transform.up);
+        }
+
+        [Fact]
+        public void CartBonusesFreezeSlowHideAndDeleteAtMostFiveCarts()
+        {
+            World.Play(0);
+            var carts = Enumerable.Range(0, 6).Select(i => LaunchCart()).ToArray();
+            Engine.Step();
+            var ball = carts[0].transform.GetChild(0).rigidbody;
+            var face = carts[0].GetComponentsInChildren<Renderer>().Single();
+
+            BonusManager.Instance.Execute(BonusTypes.FreezeObjects);
+            BonusManager.Instance.Execute(BonusTypes.SlowObjects);
+            BonusManager.Instance.Execute(BonusTypes.InvisibleObjects);
+            Assert.True(ball.IsSleeping());
+            Assert.Equal(1f, ball.drag);
+            Assert.False(face.enabled);
+            Engine.Run(10.1f);
+            Assert.False(ball.IsSleeping());
+            Assert.Equal(0.4f, ball.drag);
+            Assert.True(face.enabled);
+
+            BonusManager.Instance.Execute(BonusTypes.DeleteFirstObjects);
+            Assert.Equal(1, carts.Count(c => c != null));
+            Engine.Run(2.1f);
+            BonusManager.Instance.Execute(BonusTypes.DeleteFirstObjects);
+            Assert.All(carts, c => Assert.True(c == null));
+        }
+
+        [Fact]
+        public void ExplosiveScoresWhatItPushesWithinFourAndNuclearPushesWithinTwelve()
+        {
+            World.Play(0);
+            var near = LaunchCart().transform.GetChild(0);
+            var far = LaunchCart().transform.GetChild(0);
+            var projectile = Fire().transform;
+            near.position = projectile.position + new Vector3(0, 0, 3);
+            far.position = projectile.position + new Vector3(0, 0, 6);
+            var push = far.rigidbody.addedForce;
+
+            BonusManager.Instance.Execute(BonusTypes.Explosive);
+            Assert.Equal("1/40", World.Texts()[0]);
+            Assert.Equal(push + new Vector3(0, 0, 2.5f), near.rigidbody.addedForce);
+            Assert.Equal(push, far.rigidbody.addedForce);
+
+            BonusManager.Instance.Execute(BonusTypes.Nuclear);
+            Assert.Equal("1/40", World.Texts()[0]);
+            Assert.Equal(push + new Vector3(0, 0, 5f), far.rigidbody.addedForce);
         }
     }
 }
