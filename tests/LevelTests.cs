@@ -142,6 +142,12 @@ namespace Project01.Tests
             Input.SetAxis("Vertical", -1f);
             Engine.Run(2f);
             Assert.Equal(0.15f, shooter.position.y, 3);
+
+            BonusManager.Instance.Execute(BonusTypes.UpsideDown);
+            Input.SetAxis("Vertical", 0f);
+            Input.SetAxis("Horizontal", 1f);
+            Engine.Step();
+            Assert.True(shooter.forward.x < 0f);
         }
 
         [Fact]
@@ -291,6 +297,21 @@ namespace Project01.Tests
             World.Restart();
             Project01.Assets.Scripts.Controllers.IO.Persist.Instance.LoadHistory();
             Assert.Equal(520, History.Instance.Scenarios[0].HighScores[0]);
+        }
+
+        [Fact]
+        public void CompletingAScenarioAloneReturnsToTheScenarioPage()
+        {
+            World.Play(0);
+            for (int i = 0; i < 40; i++)
+            {
+                SceneManager.Instance.AddScore(ScoreTypes.SameColorBallHit);
+            }
+
+            Assert.Contains("Scenario 1 complete!", World.Texts());
+            Engine.Run(3.1f);
+            World.Tap("ok");
+            Assert.Equal(new[] { "Scenario", "High Scores", "520", "0", "0", "Scenario 1", "Eve" }, World.Texts());
         }
 
         [Fact]

@@ -116,7 +116,7 @@ namespace UnityEngine
             Screen.SetResolution(1024, 768, false);
             Application.hasQuit = false;
             AudioListener.volume = 1f;
-            RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f);
+            RenderSettings.ambientLight = default(Color);
             Resources.Reset();
             PlayerPrefs.Reload();
         }
