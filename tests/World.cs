@@ -59,11 +59,6 @@ namespace Project01.Tests
             type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, value);
         }
 
-        internal static object Get(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
-        }
-
         /// <summary>The main scene's objects, as the engine starts them: the title page shows.</summary>
         internal static void Start()
         {
