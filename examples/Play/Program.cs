@@ -4,11 +4,14 @@
  * the engine at 60 frames a second, and reads commands from standard input:
  *   tap <caption>   taps the topmost visible, enabled button whose label reads so (a button with
  *                   no label by its element name)
+ *   tap <caption> #<n>  taps the n-th visible, enabled button that reads so, counted from 1 in
+ *                   drawing order
  *   wait <seconds>  lets game time pass
  * After each command it prints the screen. It ends at the end of its input, or when the game quits.
  */
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Project01.Assets.Scripts.Controllers;
 using UnityEngine;
 
@@ -28,9 +31,10 @@ internal static class Program
             var argument = command.Length > 1 ? command[1].Trim() : string.Empty;
             Console.WriteLine("> " + line.Trim());
             float seconds;
+            var numbered = Regex.Match(argument, @"^(.+) #([1-9][0-9]{0,8})$");
             if (command[0] == "tap")
             {
-                if (!Futile.Tap(argument))
+                if (!(numbered.Success ? Futile.Tap(numbered.Groups[1].Value, int.Parse(numbered.Groups[2].Value)) : Futile.Tap(argument)))
                 {
                     Console.WriteLine("No button reads " + argument);
                 }
@@ -43,7 +47,7 @@ internal static class Program
             }
             else
             {
-                Console.WriteLine("Commands: tap <caption>, wait <seconds>");
+                Console.WriteLine("Commands: tap <caption>, tap <caption> #<n>, wait <seconds>");
                 continue;
             }
 

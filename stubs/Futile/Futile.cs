@@ -63,8 +63,15 @@ public class Futile : MonoBehaviour
     /// </summary>
     public static bool Tap(string caption)
     {
-        var button = stage.VisitAll(true).OfType<FButton>()
-            .LastOrDefault(b => b.isEnabled && (b.label != null ? b.label.text == caption : b.upElementName == caption));
+        return Tap(caption, 0);
+    }
+
+    /// <summary>A tap on the number-th such button, counted from 1 in drawing order (0: the topmost). False when there is none.</summary>
+    public static bool Tap(string caption, int number)
+    {
+        var buttons = stage.VisitAll(true).OfType<FButton>()
+            .Where(b => b.isEnabled && (b.label != null ? b.label.text == caption : b.upElementName == caption)).ToList();
+        var button = number == 0 ? buttons.LastOrDefault() : buttons.ElementAtOrDefault(number - 1);
         if (button != null)
         {
             Tap(button);
@@ -73,7 +80,10 @@ public class Futile : MonoBehaviour
         return button != null;
     }
 
-    /// <summary>A tap on the button: it plays its click sound and raises SignalRelease.</summary>
+    /// <summary>
+    /// A tap on the button: it plays its click sound and raises SignalRelease. Futile handles
+    /// touches in its Update, so what a handler throws is logged as the engine logs a callback's.
+    /// </summary>
     public static void Tap(FButton button)
     {
         if (!string.IsNullOrEmpty(button.clickSoundName))
@@ -81,7 +91,14 @@ public class Futile : MonoBehaviour
             FSoundManager.PlaySound(button.clickSoundName);
         }
 
-        button.Release();
+        try
+        {
+            button.Release();
+        }
+        catch (System.Exception exception)
+        {
+            Debug.LogError(exception);
+        }
     }
 }
 
