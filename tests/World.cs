@@ -99,7 +99,7 @@ namespace Project01.Tests
 
         internal static void Tap(string caption, int index)
         {
-            Futile.Tap(Buttons().Where(b => b.label.text == caption).ElementAt(index));
+            Assert.True(Futile.Tap(caption, index + 1), "no button reads " + caption + " #" + (index + 1));
             Engine.Step();
         }
 
