@@ -143,11 +143,13 @@ namespace Project01.Tests
             Engine.Run(2f);
             Assert.Equal(0.15f, shooter.position.y, 3);
 
+            var heading = shooter.forward;
             BonusManager.Instance.Execute(BonusTypes.UpsideDown);
+            Assert.Equal(heading, shooter.forward);
             Input.SetAxis("Vertical", 0f);
             Input.SetAxis("Horizontal", 1f);
             Engine.Step();
-            Assert.True(shooter.forward.x < 0f);
+            Assert.True(shooter.forward.x < heading.x);
         }
 
         [Fact]
@@ -220,8 +222,9 @@ namespace Project01.Tests
             var goal = GameObject.Find("GoalLine(Clone)");
 
             goal.SendMessage("OnTriggerEnter", cart.GetComponentsInChildren<Collider>().Single());
+            goal.SendMessage("OnTriggerEnter", cart.GetComponentsInChildren<Collider>().Single());
             Assert.Equal("1/10", World.Texts()[1]);
-            Assert.Contains("Cart Reaches Goal", FSoundManager.soundsPlayed);
+            Assert.Single(FSoundManager.soundsPlayed, s => s == "Cart Reaches Goal");
             Engine.Run(0.4f);
             Assert.True(cart == null);
 
@@ -381,6 +384,10 @@ namespace Project01.Tests
             Assert.False(effects[2].enabled);
             Assert.Equal(new Vector3(0, 1, -10), camera.transform.position);
             Assert.Equal(Vector3.up, camera.transform.up);
+            Engine.Run(5f);
+            BonusManager.Instance.Execute(BonusTypes.Pulse);
+            Engine.Run(5.1f);
+            Assert.True(effects[2].enabled);
         }
 
         [Fact]
@@ -393,6 +400,7 @@ namespace Project01.Tests
             var face = carts[0].GetComponentsInChildren<Renderer>().Single();
 
             BonusManager.Instance.Execute(BonusTypes.FreezeObjects);
+            BonusManager.Instance.Execute(BonusTypes.SlowObjects);
             BonusManager.Instance.Execute(BonusTypes.SlowObjects);
             BonusManager.Instance.Execute(BonusTypes.InvisibleObjects);
             Assert.True(ball.IsSleeping());

@@ -224,6 +224,8 @@ namespace Project01.Tests
             var userLabel = Futile.stage.VisitAll(false).OfType<FLabel>().Single(l => l.text == "Loading...");
             Assert.True(FB.IsInitialized);
             Assert.False(userLabel.isVisible);
+            World.Tap(Constants.FacebookLoginImage);
+            Assert.Contains("Campaign", World.Captions());
 
             World.Play(0);
             for (int i = 0; i < GameInfo.Instance.TotalHits; i++)

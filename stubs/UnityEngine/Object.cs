@@ -275,6 +275,16 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { Owner = this, MethodName = methodName, At = Time.time + time });
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Any(i => i.Owner == this && i.MethodName == methodName);
+        }
+
+        public void CancelInvoke()
+        {
+            Engine.invokes.RemoveAll(i => i.Owner == this);
+        }
+
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
         {
             var coroutine = new Coroutine { Owner = this, Routine = routine };
@@ -385,9 +395,25 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
+        /// <summary>Degrees from 0 to 360 about z, then x, then y, as Quaternion.Euler takes them.</summary>
         public Vector3 eulerAngles
         {
+            get
+            {
+                var q = rotation;
+                var x = Math.Asin(Math.Max(-1f, Math.Min(1f, 2f * (q.w * q.x - q.y * q.z))));
+                var y = Math.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y));
+                var z = Math.Atan2(2f * (q.x * q.y + q.w * q.z), 1f - 2f * (q.x * q.x + q.z * q.z));
+                return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+            }
+
             set { rotation = Quaternion.Euler(value); }
+        }
+
+        private static float Degrees(double radians)
+        {
+            var degrees = (float)(radians * 180.0 / Math.PI);
+            return degrees < 0f ? degrees + 360f : degrees;
         }
 
         public Vector3 up

@@ -19,6 +19,8 @@ namespace Project01.Assets.Scripts.Controllers
                     {
                         cart.HasReachedGoal = true;
                         Destroy(otherCollider.transform.parent.gameObject, DestroyTime);
+                        SceneManager.Instance.AddGoalReached();
+                        FSoundManager.PlaySound("Cart Reaches Goal");
                     }
                 }
                 else
@@ -28,11 +30,10 @@ namespace Project01.Assets.Scripts.Controllers
                     {
                         fallingBall.HasReachedGoal = true;
                         Destroy(otherCollider.gameObject, DestroyTime);
+                        SceneManager.Instance.AddGoalReached();
+                        FSoundManager.PlaySound("Cart Reaches Goal");
                     }
                 }
-                
-                SceneManager.Instance.AddGoalReached();
-                FSoundManager.PlaySound("Cart Reaches Goal");
             }
             else if (otherCollider.tag == "Bonus")
             {

@@ -103,6 +103,7 @@ namespace Project01.Assets.Scripts.Controllers
         {
             this.transform.position = this.initialPosition;
             this.transform.rotation = this.initialRotation;
+            this.CancelInvoke();
 
             if (this.isNightVisionEnabled)
             {
@@ -187,7 +188,7 @@ namespace Project01.Assets.Scripts.Controllers
         private void RotateCameraUpsideDown()
         {
             this.isUpsideDownEnabled = true;
-            this.camera.transform.eulerAngles = new Vector3(0, 0, 180);
+            this.camera.transform.eulerAngles = new Vector3(0, this.camera.transform.eulerAngles.y, 180);
             this.rotationModifier = -1f;
             this.Invoke("RotateBackCamera", TimeBeforeEffectEnds);
         }
@@ -198,7 +199,7 @@ namespace Project01.Assets.Scripts.Controllers
             if (this.isUpsideDownEnabled)
             {
                 this.isUpsideDownEnabled = false;
-                this.camera.transform.eulerAngles = new Vector3(0, 0, 0);
+                this.camera.transform.eulerAngles = new Vector3(0, this.camera.transform.eulerAngles.y, 0);
                 this.rotationModifier = 1f;
             }
         }

@@ -86,7 +86,11 @@ namespace Project01.Assets.Scripts.Controllers
 
         private void SlowObjects()
         {
-            this.OriginalDrag = this.rigidbody.drag;
+            if (!this.IsInvoking("UndoDrag"))
+            {
+                this.OriginalDrag = this.rigidbody.drag;
+            }
+
             this.rigidbody.drag = 1f;
 
             this.Invoke("UndoDrag", TimeBeforeEffectEnds);

@@ -448,11 +448,12 @@ namespace Project01.Assets.Scripts.Views
                                      scale = 0
                                  };
             AddChild(cartsFinishedLabel);
+            var finishedLabel = cartsFinishedLabel;
             Go.to(cartsFinishedLabel, 2, new TweenConfig()
                                              .setDelay(0)
                                              .floatProp("scale", 1.5f)
                                              .setEaseType(EaseType.CircOut)
-                                             .onComplete(thisTween => { RemoveChild(cartsFinishedLabel); }));
+                                             .onComplete(thisTween => { RemoveChild(finishedLabel); }));
         }
 
         internal void PrintMisses(int misses)

@@ -191,6 +191,17 @@ namespace Project01.Assets.Scripts.Views
 			// Facebook Login
 			if (Constants.publicationType != PublicationTypes.Kongregate)
 			{
+				// The social button sits in the top-right corner and starts the login.
+				this.facebookButton = new FButton(Constants.FacebookLoginImage, Constants.FacebookLoginImage, "ButtonClick")
+					{
+						x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
+						anchorX = 1f,
+						y = Futile.screen.halfHeight - Constants.ScreenBorderForControls,
+						anchorY = 1f
+					};
+				this.facebookButton.SignalRelease += this.HandleButtonRelease;
+				this.AddChild(this.facebookButton);
+
 				// FB.Init is called only when FB.IsInitialized is false, passing OnInitComplete.
 				// That handler touches userLabel, which exists only on these same non-Kongregate
 				// builds.
