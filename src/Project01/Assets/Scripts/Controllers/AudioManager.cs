@@ -3,6 +3,7 @@
  * GetNextTrack returns the current name and then advances the counter, while GetActualTrack reads
  * it without advancing.
  */
+using Project01.Assets.Scripts.Models;
 using UnityEngine;
 
 namespace Project01.Assets.Scripts.Controllers
@@ -30,13 +31,13 @@ namespace Project01.Assets.Scripts.Controllers
 		{ 
 			// Post-increment: with the counter at 0, this returns Run Amok and leaves it at 1, so
 			// GetActualTrack then names the other track.
-			return ((trackCounter++ % 2) == 0) ? "Run Amok" : "Batty McFaddin - Part";
+			return ((trackCounter++ % 2) == 0) ? Constants.GameMusic1 : Constants.GameMusic2;
 		}
 		
 		
 		internal string GetActualTrack ()
 		{ 
-			return ((trackCounter % 2) == 0) ? "Run Amok" : "Batty McFaddin - Part";
+			return ((trackCounter % 2) == 0) ? Constants.GameMusic1 : Constants.GameMusic2;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 namespace Project01.Assets.Scripts.Controllers
 {
     using JetBrains.Annotations;
+    using Project01.Assets.Scripts.Models;
     using UnityEngine;
 
     public class GoalLineManager : MonoBehaviour
@@ -20,7 +21,7 @@ namespace Project01.Assets.Scripts.Controllers
                         cart.HasReachedGoal = true;
                         Destroy(otherCollider.transform.parent.gameObject, DestroyTime);
                         SceneManager.Instance.AddGoalReached();
-                        FSoundManager.PlaySound("Cart Reaches Goal");
+                        FSoundManager.PlaySound(Constants.CartReachesGoalSound);
                     }
                 }
                 else
@@ -31,7 +32,7 @@ namespace Project01.Assets.Scripts.Controllers
                         fallingBall.HasReachedGoal = true;
                         Destroy(otherCollider.gameObject, DestroyTime);
                         SceneManager.Instance.AddGoalReached();
-                        FSoundManager.PlaySound("Cart Reaches Goal");
+                        FSoundManager.PlaySound(Constants.CartReachesGoalSound);
                     }
                 }
             }

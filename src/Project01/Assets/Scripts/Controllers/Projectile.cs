@@ -132,7 +132,7 @@ namespace Project01.Assets.Scripts.Controllers
 
                     if (bonus != null)
                     {
-                        FSoundManager.PlaySound(bonus.IsGood ? "Bonus Good" : "Bonus Bad");
+                        FSoundManager.PlaySound(bonus.IsGood ? Constants.BonusGoodSound : Constants.BonusBadSound);
                         FxManager.Instance.InstantiateEffectsPrefab(ConvertToFxType(bonus.BonusType),
                             transform.position);
                         // Raises the bonus; Explosive and Nuclear bonuses come back to every live
@@ -194,7 +194,7 @@ namespace Project01.Assets.Scripts.Controllers
         private void HitSameColor()
         {
             SceneManager.Instance.AddScore(ScoreTypes.SameColorBallHit);
-            FSoundManager.PlaySound("Right Hit");
+            FSoundManager.PlaySound(Constants.RightHitSound);
             FxManager.Instance.InstantiateEffectsPrefab(FxTypes.Hit, transform.position);
         }
 
@@ -204,7 +204,7 @@ namespace Project01.Assets.Scripts.Controllers
         private void HitWrongColor()
         {
             SceneManager.Instance.AddMiss();
-            FSoundManager.PlaySound("Wrong Hit");
+            FSoundManager.PlaySound(Constants.WrongHitSound);
             FxManager.Instance.InstantiateEffectsPrefab(FxTypes.WrongHit, transform.position);
         }
 

@@ -61,7 +61,7 @@ namespace Project01.Assets.Scripts.Controllers
                     projectile.BallColor = nextBallColor;
                     shotObject.renderer.material.mainTexture = nextTexture;
                     shotObject.rigidbody.AddForce(transform.forward * ShotForce);
-                    FSoundManager.PlaySound("Shoot");
+                    FSoundManager.PlaySound(Constants.ShootSound);
                     // The counter holds the shots still to fire as multicolor: at 3 this shot is
                     // multicolor and 2 remain, and the last one switches the preview back to a
                     // random color.

@@ -131,7 +131,7 @@ namespace Project01.Assets.Scripts.Views
                 Constants.SmallRectangularButton_Normal,
                 Constants.SmallRectangularButton_Down,
                 Constants.SmallRectangularButton_Over,
-                "ButtonClick")
+                Constants.ButtonClickSound)
                               {
                                   x = -Futile.screen.halfWidth
                                       + Constants.ScreenBorderForControls,
@@ -152,7 +152,7 @@ namespace Project01.Assets.Scripts.Views
                     Constants.SmallRectangularButton_Normal,
                     Constants.SmallRectangularButton_Down,
                     Constants.SmallRectangularButton_Over,
-                    "ButtonClick")
+                    Constants.ButtonClickSound)
                     {
                         x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
                         y = -Futile.screen.halfHeight + Constants.ScreenBorderForControls,

@@ -75,7 +75,7 @@ namespace Project01.Assets.Scripts.Views
                 Constants.SmallRectangularButton_Normal,
                 Constants.SmallRectangularButton_Down,
                 Constants.SmallRectangularButton_Over,
-                "ButtonClick")
+                Constants.ButtonClickSound)
                                    {
                                        x = -Futile.screen.halfWidth
                                            + Constants.ScreenBorderForControls,
@@ -97,7 +97,7 @@ namespace Project01.Assets.Scripts.Views
                     Constants.StandardSquaredButton_Normal,
                     Constants.StandardSquaredButton_Down,
                     Constants.StandardSquaredButton_Over,
-                    "ButtonClick")
+                    Constants.ButtonClickSound)
                     {
                         x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
                         y =

@@ -74,7 +74,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(musicVolumeLabel);
 			
 			minusMusicVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
 				y = musicVolumeLabel.y + (musicVolumeLabel.textRect.height / 3),
@@ -95,7 +95,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(musicVolumeLevelLabel);
 			
 			plusMusicVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
 				y = musicVolumeLabel.y + (musicVolumeLabel.textRect.height / 3),
@@ -116,7 +116,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(soundsVolumeLabel);
 			
 			minusSoundsVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
 				y = soundsVolumeLabel.y + (soundsVolumeLabel.textRect.height / 3),
@@ -137,7 +137,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(soundsVolumeLevelLabel);
 			
 			plusSoundsVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
 				y = soundsVolumeLabel.y + (soundsVolumeLabel.textRect.height / 3),
@@ -158,7 +158,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(rotationalSpeedLabel);
 			
 			minusRotationalSpeedLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
 				y = rotationalSpeedLabel.y + (rotationalSpeedLabel.textRect.height / 3),
@@ -179,7 +179,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(rotationalSpeedLevelLabel);
 			
 			plusRotationalSpeedLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
 				y = rotationalSpeedLabel.y + (rotationalSpeedLabel.textRect.height / 3),
@@ -200,7 +200,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(difficultyLabel);
 			
 			difficultyLevelChanger = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			                             Constants.StandardSquaredButton_Over, "ButtonClick")
+			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
 				y = difficultyLabel.y + (difficultyLabel.textRect.height / 3),
@@ -221,7 +221,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(difficultyLevelLabel);
 
 			returnButton = new FButton(Constants.StandardRectangularButton_Normal, Constants.StandardRectangularButton_Down, 
-			                           Constants.StandardRectangularButton_Over, "ButtonClick")
+			                           Constants.StandardRectangularButton_Over, Constants.ButtonClickSound)
 			{
 				y = -Futile.screen.halfHeight + 2 * Constants.ScreenBorderForControls,
 				anchorY = 0

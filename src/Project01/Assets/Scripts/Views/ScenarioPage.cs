@@ -94,7 +94,7 @@ namespace Project01.Assets.Scripts.Views
 			
 			menuButton = new FButton(
 				Constants.SmallRectangularButton_Normal, Constants.SmallRectangularButton_Down, 
-				Constants.SmallRectangularButton_Over, "ButtonClick")
+				Constants.SmallRectangularButton_Over, Constants.ButtonClickSound)
 			{
 				x = -Futile.screen.halfWidth + Constants.ScreenBorderForControls,
 				y = -Futile.screen.halfHeight + Constants.ScreenBorderForControls,
@@ -106,7 +106,7 @@ namespace Project01.Assets.Scripts.Views
 			AddChild(menuButton);
 
 			playButton = new FButton(Constants.SmallRectangularButton_Normal, Constants.SmallRectangularButton_Down, 
-			                         Constants.SmallRectangularButton_Over, "ButtonClick")
+			                         Constants.SmallRectangularButton_Over, Constants.ButtonClickSound)
 			{
 				x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
 				y = -Futile.screen.halfHeight + Constants.ScreenBorderForControls,
@@ -133,7 +133,7 @@ namespace Project01.Assets.Scripts.Views
 
 			backButton = new FButton(
 				Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-			    Constants.StandardSquaredButton_Over, "ButtonClick")
+			    Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = -87,
 				y = -Futile.screen.halfHeight + 25,
@@ -146,7 +146,7 @@ namespace Project01.Assets.Scripts.Views
 			
 			nextButton = new FButton(
 				Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
-				Constants.StandardSquaredButton_Over, "ButtonClick")
+				Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 87,
 				y = -Futile.screen.halfHeight + 25,

@@ -594,7 +594,7 @@ namespace Project01.Assets.Scripts.Views
             AddChild(gameOverLabel);
             gameOverLabel.scale = 0;
             FSoundManager.StopMusic();
-            FSoundManager.PlaySound("Lose Sound", 1);
+            FSoundManager.PlaySound(Constants.LoseSound, 1);
             Go.to(gameOverLabel, 3, new TweenConfig()
                                         .floatProp("scale", 1)
                                         .setEaseType(EaseType.CircOut)
@@ -613,7 +613,7 @@ namespace Project01.Assets.Scripts.Views
         private void ShowStatistics(FNode fnode)
         {
             FSoundManager.StopMusic();
-            FSoundManager.PlaySound("Win Sound", 1);
+            FSoundManager.PlaySound(Constants.VictorySound, 1);
 
             RemoveChild(nextBall);
             RemoveChild(fnode);

@@ -146,7 +146,7 @@ namespace Project01.Assets.Scripts.Views
 	            // Pinned bottom-left: anchorX 0 makes x the button's left edge, one border in from
 	            // the screen edge, and anchorY 0 makes y its bottom edge, four borders above the
 	            // screen bottom.
-	            this.facebookInviteButton = new FButton(Constants.FacebookInviteImage, Constants.FacebookInviteImage, "ButtonClick")
+	            this.facebookInviteButton = new FButton(Constants.FacebookInviteImage, Constants.FacebookInviteImage, Constants.ButtonClickSound)
 		            {
 			            x = -Futile.screen.halfWidth + Constants.ScreenBorderForControls,
 			            anchorX = 0f,
@@ -159,7 +159,7 @@ namespace Project01.Assets.Scripts.Views
 
 	            // Mirror of the invite button on the bottom-right: anchorX 1 makes x the button's
 	            // right edge, at the same height.
-	            this.facebookShareButton = new FButton(Constants.FacebookShareImage, Constants.FacebookShareImage, "ButtonClick")
+	            this.facebookShareButton = new FButton(Constants.FacebookShareImage, Constants.FacebookShareImage, Constants.ButtonClickSound)
 		            {
 			            x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
 			            anchorX = 1f,

@@ -192,7 +192,7 @@ namespace Project01.Assets.Scripts.Views
 			if (Constants.publicationType != PublicationTypes.Kongregate)
 			{
 				// The social button sits in the top-right corner and starts the login.
-				this.facebookButton = new FButton(Constants.FacebookLoginImage, Constants.FacebookLoginImage, "ButtonClick")
+				this.facebookButton = new FButton(Constants.FacebookLoginImage, Constants.FacebookLoginImage, Constants.ButtonClickSound)
 					{
 						x = Futile.screen.halfWidth - Constants.ScreenBorderForControls,
 						anchorX = 1f,
@@ -222,7 +222,7 @@ namespace Project01.Assets.Scripts.Views
 				Constants.BigRectangularButton_Normal,
 				Constants.BigRectangularButton_Down,
 				Constants.BigRectangularButton_Over,
-				"ButtonClick");
+				Constants.ButtonClickSound);
 
 			// The buttons form a vertical column spaced by a sixth of the screen height, capped at
 			// 60, and the options button keeps the default y of 0. On a 720-high screen the slot
@@ -236,7 +236,7 @@ namespace Project01.Assets.Scripts.Views
 				Constants.BigRectangularButton_Normal,
 				Constants.BigRectangularButton_Down,
 				Constants.BigRectangularButton_Over,
-				"ButtonClick")
+				Constants.ButtonClickSound)
 				{
 					y = (2 * offset)
 				};
@@ -246,7 +246,7 @@ namespace Project01.Assets.Scripts.Views
 				Constants.BigRectangularButton_Normal,
 				Constants.BigRectangularButton_Down,
 				Constants.BigRectangularButton_Over,
-				"ButtonClick")
+				Constants.ButtonClickSound)
 				{
 					y = (offset)
 				};
@@ -256,7 +256,7 @@ namespace Project01.Assets.Scripts.Views
 				Constants.BigRectangularButton_Normal,
 				Constants.BigRectangularButton_Down,
 				Constants.BigRectangularButton_Over,
-				"ButtonClick")
+				Constants.ButtonClickSound)
 				{
 					y = (-offset)
 				};
@@ -266,13 +266,13 @@ namespace Project01.Assets.Scripts.Views
 				Constants.BigRectangularButton_Normal,
 				Constants.BigRectangularButton_Down,
 				Constants.BigRectangularButton_Over,
-				"ButtonClick")
+				Constants.ButtonClickSound)
 				{
 					y = (-2 * offset)
 				};
 
 			// Company logo button
-			this.companyButton = new FButton(Constants.CompanyLogoImage, Constants.CompanyLogoImage, "ButtonClick")
+			this.companyButton = new FButton(Constants.CompanyLogoImage, Constants.CompanyLogoImage, Constants.ButtonClickSound)
 				{
 					x = -Futile.screen.halfWidth + Constants.ScreenBorderForControls,
 					anchorX = 0,

@@ -60,7 +60,7 @@ namespace Project01.Assets.Scripts.Views
 			this.AddChild(this.background);
 
 			// Start button
-			this.startButton = new FButton(Constants.StandardRectangularButton_Normal, Constants.StandardRectangularButton_Down, Constants.StandardRectangularButton_Over, "ButtonClick")
+			this.startButton = new FButton(Constants.StandardRectangularButton_Normal, Constants.StandardRectangularButton_Down, Constants.StandardRectangularButton_Over, Constants.ButtonClickSound)
 				{
 					y = -Futile.screen.halfHeight + Constants.ScreenBorderForControls,
 					anchorY = 0
