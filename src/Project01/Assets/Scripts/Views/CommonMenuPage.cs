@@ -86,10 +86,10 @@ namespace Project01.Assets.Scripts.Views
                 Futile.atlasManager.UnloadImage(History.Instance.LastTrackPreview);
             }
 
-            var trackScenario = TrackPreviewPrefix + (History.Instance.NextScenario.Id + 1);
-            History.Instance.LastTrackPreview = trackScenario;
-            Futile.atlasManager.LoadImage(trackScenario);
-            this.miniMap = new FSprite(trackScenario)
+            var trackPreviewName = TrackPreviewPrefix + (History.Instance.NextScenario.Id + 1);
+            History.Instance.LastTrackPreview = trackPreviewName;
+            Futile.atlasManager.LoadImage(trackPreviewName);
+            this.miniMap = new FSprite(trackPreviewName)
                            {
                                y = 10,
                                scale = Futile.screen.height / TrackPreviewResizeDivisor

@@ -34,12 +34,12 @@ namespace Project01.Assets.Scripts.Views
 		private FLabel difficultyLabel;
 		private FLabel difficultyLevelLabel;
 		private FButton returnButton;
-		private FButton minusMusicVolumeLabel;
-		private FButton plusMusicVolumeLabel;
-		private FButton minusSoundsVolumeLabel;
-		private FButton plusSoundsVolumeLabel;
-		private FButton minusRotationalSpeedLabel;
-		private FButton plusRotationalSpeedLabel;
+		private FButton minusMusicVolumeButton;
+		private FButton plusMusicVolumeButton;
+		private FButton minusSoundsVolumeButton;
+		private FButton plusSoundsVolumeButton;
+		private FButton minusRotationalSpeedButton;
+		private FButton plusRotationalSpeedButton;
 		private FButton difficultyLevelChanger;
 
 		public OptionsPage()
@@ -73,7 +73,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(musicVolumeLabel);
 			
-			minusMusicVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			minusMusicVolumeButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
@@ -81,9 +81,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			minusMusicVolumeLabel.AddLabel(font, "-", Color.white);
-			minusMusicVolumeLabel.SignalRelease += HandleButtonRelease;
-			AddChild(minusMusicVolumeLabel);
+			minusMusicVolumeButton.AddLabel(font, "-", Color.white);
+			minusMusicVolumeButton.SignalRelease += HandleButtonRelease;
+			AddChild(minusMusicVolumeButton);
 
 			musicVolumeLevelLabel = new FLabel(font, musicVolumeLevel.ToString())
 			{
@@ -94,7 +94,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(musicVolumeLevelLabel);
 			
-			plusMusicVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			plusMusicVolumeButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
@@ -102,9 +102,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			plusMusicVolumeLabel.AddLabel(font, "+", Color.white);
-			plusMusicVolumeLabel.SignalRelease += HandleButtonRelease;
-			AddChild(plusMusicVolumeLabel);
+			plusMusicVolumeButton.AddLabel(font, "+", Color.white);
+			plusMusicVolumeButton.SignalRelease += HandleButtonRelease;
+			AddChild(plusMusicVolumeButton);
            
 			soundsVolumeLabel = new FLabel(font, LanguageManager.Instance.GetTextValue("Views.OptionsPage.AudioVolume"))
 			{
@@ -115,7 +115,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(soundsVolumeLabel);
 			
-			minusSoundsVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			minusSoundsVolumeButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
@@ -123,9 +123,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			minusSoundsVolumeLabel.AddLabel(font, "-", Color.white);
-			minusSoundsVolumeLabel.SignalRelease += HandleButtonRelease;
-			AddChild(minusSoundsVolumeLabel);
+			minusSoundsVolumeButton.AddLabel(font, "-", Color.white);
+			minusSoundsVolumeButton.SignalRelease += HandleButtonRelease;
+			AddChild(minusSoundsVolumeButton);
 
 			soundsVolumeLevelLabel = new FLabel(font, soundsVolumeLevel.ToString())
 			{
@@ -136,7 +136,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(soundsVolumeLevelLabel);
 			
-			plusSoundsVolumeLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			plusSoundsVolumeButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
@@ -144,9 +144,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			plusSoundsVolumeLabel.AddLabel(font, "+", Color.white);
-			plusSoundsVolumeLabel.SignalRelease += HandleButtonRelease;
-			AddChild(plusSoundsVolumeLabel);
+			plusSoundsVolumeButton.AddLabel(font, "+", Color.white);
+			plusSoundsVolumeButton.SignalRelease += HandleButtonRelease;
+			AddChild(plusSoundsVolumeButton);
 			
 			rotationalSpeedLabel = new FLabel(font, LanguageManager.Instance.GetTextValue("Views.OptionsPage.RotationalSpeed"))
 			{
@@ -157,7 +157,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(rotationalSpeedLabel);
 			
-			minusRotationalSpeedLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			minusRotationalSpeedButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 5,
@@ -165,9 +165,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			minusRotationalSpeedLabel.AddLabel(font, "-", Color.white);
-			minusRotationalSpeedLabel.SignalRelease += HandleButtonRelease;
-			AddChild(minusRotationalSpeedLabel);
+			minusRotationalSpeedButton.AddLabel(font, "-", Color.white);
+			minusRotationalSpeedButton.SignalRelease += HandleButtonRelease;
+			AddChild(minusRotationalSpeedButton);
 			
 			rotationalSpeedLevelLabel = new FLabel(font, rotationalSpeedLevel.ToString())
 			{
@@ -178,7 +178,7 @@ namespace Project01.Assets.Scripts.Views
 			};
 			AddChild(rotationalSpeedLevelLabel);
 			
-			plusRotationalSpeedLabel = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
+			plusRotationalSpeedButton = new FButton(Constants.StandardSquaredButton_Normal, Constants.StandardSquaredButton_Down, 
 			                             Constants.StandardSquaredButton_Over, Constants.ButtonClickSound)
 			{
 				x = 115,
@@ -186,9 +186,9 @@ namespace Project01.Assets.Scripts.Views
 				anchorX = 0,
 				anchorY = 1
 			};
-			plusRotationalSpeedLabel.AddLabel(font, "+", Color.white);
-			plusRotationalSpeedLabel.SignalRelease += HandleButtonRelease;
-			AddChild(plusRotationalSpeedLabel);
+			plusRotationalSpeedButton.AddLabel(font, "+", Color.white);
+			plusRotationalSpeedButton.SignalRelease += HandleButtonRelease;
+			AddChild(plusRotationalSpeedButton);
 			
 			difficultyLabel = new FLabel(font, LanguageManager.Instance.GetTextValue("Views.OptionsPage.Difficulty"))
 			{
@@ -239,7 +239,7 @@ namespace Project01.Assets.Scripts.Views
 				GameStarter.Instance.SwitchToNewPage(SelectModePage.Instance);
 			}
 
-			if(button == minusMusicVolumeLabel)
+			if(button == minusMusicVolumeButton)
 			{
 				var level = musicVolumeLevel - 10;
 				musicVolumeLevel = level < 0 ? 100 : level;
@@ -247,7 +247,7 @@ namespace Project01.Assets.Scripts.Views
 				isMusicVolumeChanged = true;
 			}
 
-			if(button == plusMusicVolumeLabel)
+			if(button == plusMusicVolumeButton)
 			{
 				var level = musicVolumeLevel + 10;
 				musicVolumeLevel = level > 100 ? 0 : level;
@@ -255,28 +255,28 @@ namespace Project01.Assets.Scripts.Views
 				isMusicVolumeChanged = true;
 			}
 			
-			if(button == minusSoundsVolumeLabel)
+			if(button == minusSoundsVolumeButton)
 			{
 				var level = soundsVolumeLevel - 10;
 				soundsVolumeLevel = level < 0 ? 100 : level;
 				isUpdateScreenNeeded = true;
 			}
 
-			if(button == plusSoundsVolumeLabel)
+			if(button == plusSoundsVolumeButton)
 			{
 				var level = soundsVolumeLevel + 10;
 				soundsVolumeLevel = level > 100 ? 0 : level;
 				isUpdateScreenNeeded = true;
 			}
 			
-			if(button == minusRotationalSpeedLabel)
+			if(button == minusRotationalSpeedButton)
 			{
 				var level = rotationalSpeedLevel - 10;
 				rotationalSpeedLevel = level < 50 ? 120 : level;
 				isUpdateScreenNeeded = true;
 			}
 
-			if(button == plusRotationalSpeedLabel)
+			if(button == plusRotationalSpeedButton)
 			{
 				var level = rotationalSpeedLevel + 10;
 				rotationalSpeedLevel = level > 120 ? 50 : level;

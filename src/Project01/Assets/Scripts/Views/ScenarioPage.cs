@@ -52,12 +52,12 @@ namespace Project01.Assets.Scripts.Views
 					width = Futile.screen.height * 0.6f
 				}; 
 			
-			var back = new FSprite(Constants.MinimapBackgroundTexture) {
+			var miniMapBackground = new FSprite(Constants.MinimapBackgroundTexture) {
 				y = Futile.screen.height / 20f,
 				height = miniMap.height + (Futile.screen.height / 50f),
 				width = miniMap.width + (Futile.screen.height / 50f)
 			};
-			AddChild(back);
+			AddChild(miniMapBackground);
 			AddChild(miniMap);
 			
 			headerLabel = new FLabel(Constants.FontNameMedium, SmartLocalization.LanguageManager.Instance.GetTextValue("Views.ScenarioPage.ScenarioMode"))

@@ -711,9 +711,9 @@ namespace Project01.Assets.Scripts.Views
                 crosshairs.isVisible = isEnabled;
             }
 
-            foreach (var heartyHeart in heartSprites)
+            foreach (var heartSprite in heartSprites)
             {
-                heartyHeart.isVisible = isEnabled;
+                heartSprite.isVisible = isEnabled;
             }
         }
     }

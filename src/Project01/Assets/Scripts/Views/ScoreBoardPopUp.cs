@@ -180,22 +180,22 @@ namespace Project01.Assets.Scripts.Views
 		/// </summary>
 		private void CenterControls()
 		{
-			string fontNameMedium;
+			string fontName;
 			// Screens of at least 800 units on either side get the medium font and a wider column
 			// offset of 150; smaller ones keep the small font and 100. For example, 1280x720
 			// qualifies through its width, while 640x480 does not.
 			if ((Futile.screen.height >= 800f) || (Futile.screen.width >= 800f))
 			{
-				fontNameMedium = Constants.FontNameMedium;
+				fontName = Constants.FontNameMedium;
 				this.labelsOffset = 150;
 			}
 			else
 			{
-				fontNameMedium = Constants.FontNameSmall;
+				fontName = Constants.FontNameSmall;
 			}
 
 			// Statistics Label
-			this.statsLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Statistics"))
+			this.statsLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Statistics"))
 				{
 					y = (Futile.screen.halfHeight - (Constants.ScreenBorderForControls * 4)),
 					anchorY = 1f
@@ -213,7 +213,7 @@ namespace Project01.Assets.Scripts.Views
 
 			// Level Label
 			this.levelLabel = new FLabel(
-				fontNameMedium,
+				fontName,
 				LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.LEVELNumber") + (1 + History.Instance.PlayingScenario.Id))
 				{
 					y = heightOffset - this.separator,
@@ -222,7 +222,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Hit Points Label
-			this.pointsLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.HitPoints"))
+			this.pointsLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.HitPoints"))
 					               {
 						               x = -this.labelsOffset,
 						               y = heightOffset - 8f - (2 * this.separator),
@@ -236,7 +236,7 @@ namespace Project01.Assets.Scripts.Views
 			// at +labelsOffset, giving two columns that span the centre. The count is kept in a
 			// local because the total row adds it to bonus hits and time bonus, so 120 + 30 + 15
 			// shows 165.
-			this.pointsCountLabel = new FLabel(fontNameMedium, hitPointsCount.ToString())
+			this.pointsCountLabel = new FLabel(fontName, hitPointsCount.ToString())
 				{
 					x = this.labelsOffset,
 					y = heightOffset - 8f - (2 * this.separator),
@@ -245,7 +245,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Bonus Points  Label
-			this.combosLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.BonusHits"))
+			this.combosLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.BonusHits"))
 				{
 					x = -this.labelsOffset,
 					y = heightOffset - 8f - (3 * this.separator),
@@ -255,7 +255,7 @@ namespace Project01.Assets.Scripts.Views
 
 			// Bonus Points Count Label
 			var bonusPointsCount = History.Instance.PlayingScenario.BonusHits;
-			this.combosCountLabel = new FLabel(fontNameMedium, bonusPointsCount.ToString())
+			this.combosCountLabel = new FLabel(fontName, bonusPointsCount.ToString())
 				{
 					x = this.labelsOffset,
 					y = heightOffset - 8f - (3 * this.separator),
@@ -264,7 +264,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Time Bonus  Label
-			this.timeLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.TimeBonus"))
+			this.timeLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.TimeBonus"))
 				{
 					x = -this.labelsOffset,
 					y = heightOffset - 8f - (4 * this.separator),
@@ -277,7 +277,7 @@ namespace Project01.Assets.Scripts.Views
 			// The difficulty count below shows GameInfo.Instance.DifficultyLevel times 50, so
 			// level 2 reads 100. The total row, drawn at scale 1.25, is the sum of the hit point,
 			// bonus hit and time bonus counts.
-			this.timeCountLabel = new FLabel(fontNameMedium, timeBonusCount.ToString())
+			this.timeCountLabel = new FLabel(fontName, timeBonusCount.ToString())
 				{
 					x = this.labelsOffset,
 					y = heightOffset - 8f - (4 * this.separator),
@@ -286,7 +286,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Difficulty Label
-			this.difficultyLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Difficulty"))
+			this.difficultyLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Difficulty"))
 				{
 					x = -this.labelsOffset,
 					y = heightOffset - 8f - (5 * this.separator),
@@ -295,7 +295,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Difficulty Level Count Label
-			this.difficultyLevelLabel = new FLabel(fontNameMedium, (GameInfo.Instance.DifficultyLevel * 50).ToString())
+			this.difficultyLevelLabel = new FLabel(fontName, (GameInfo.Instance.DifficultyLevel * 50).ToString())
 				{
 					x = this.labelsOffset,
 					y = heightOffset - 8f - (5 * this.separator),
@@ -304,7 +304,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Total Score Label
-			this.totalScoreLabel = new FLabel(fontNameMedium, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Total"))
+			this.totalScoreLabel = new FLabel(fontName, LanguageManager.Instance.GetTextValue("Views.ScoreBoardPopUp.Total"))
 				{
 					x = -this.labelsOffset,
 					y = heightOffset - 12f - (6 * this.separator),
@@ -314,7 +314,7 @@ namespace Project01.Assets.Scripts.Views
 				};
 
 			// Total Score Count Label
-			this.totalScoreCountLabel = new FLabel(fontNameMedium, (hitPointsCount + bonusPointsCount + timeBonusCount).ToString())
+			this.totalScoreCountLabel = new FLabel(fontName, (hitPointsCount + bonusPointsCount + timeBonusCount).ToString())
 				{
 					x = this.labelsOffset,
 					y = heightOffset - 12f - (6 * this.separator),

@@ -35,25 +35,25 @@ namespace Project01.Assets.Scripts.Models.Factories
         internal static GameObject GetFallingObjectPrefab(Transform transform)
         {
 
-            string clip;
+            string prefabPath;
 
             switch (GameInfo.Instance.GraphicsDetailLevel)
             {
                 case 0:
-                   clip = Constants.LowQualityFallingObjectPrefab;
+                   prefabPath = Constants.LowQualityFallingObjectPrefab;
                     break;
                 case 1:
-                  clip =  Constants.MediumQualityFallingObjectPrefab;
+                  prefabPath =  Constants.MediumQualityFallingObjectPrefab;
                     break;
                 case 2:
-                    clip = Constants.HighQualityFallingObjectPrefab;
+                    prefabPath = Constants.HighQualityFallingObjectPrefab;
                     break;
                 default:
-                    clip = Constants.LowQualityFallingObjectPrefab;
+                    prefabPath = Constants.LowQualityFallingObjectPrefab;
                     break;
             }
 
-            var o = Object.Instantiate(Resources.Load(clip), transform.position, transform.rotation) as GameObject;
+            var o = Object.Instantiate(Resources.Load(prefabPath), transform.position, transform.rotation) as GameObject;
 
             return o;
 

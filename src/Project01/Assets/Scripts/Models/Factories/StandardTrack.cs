@@ -6,10 +6,10 @@ namespace Project01.Assets.Scripts.Models.Factories {
         private Texture texture;
 
         public StandardTrack(int trackNumber) : base(trackNumber) {
-            var materialFloor = Resources.Load(Constants.OutsideTrackTextureMaterial) as Material;
-            if (materialFloor != null) {
+            var trackMaterial = Resources.Load(Constants.OutsideTrackTextureMaterial) as Material;
+            if (trackMaterial != null) {
                 texture = ItemTexture.GetTrackTexture();
-                materialFloor.mainTexture = texture;
+                trackMaterial.mainTexture = texture;
             }
         }
 
