@@ -112,7 +112,8 @@ namespace Project01.Assets.Scripts.Controllers
         [UsedImplicitly]
         private void Start()
         {
-            Id = CartCounter++; cart = CartFactory.GetCart();
+            Id = CartCounter++;
+            cart = CartFactory.GetCart();
             cartInside = cart.GetCartPrefab(transform);
 
             // When GetCartPrefab returns null, none of these fields are set; cartTransform stays

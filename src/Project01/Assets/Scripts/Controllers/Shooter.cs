@@ -57,7 +57,7 @@ namespace Project01.Assets.Scripts.Controllers
                 var shotObject = Instantiate(Resources.Load(Constants.MediumQualityProjectilePrefab), transform.position, transform.rotation) as GameObject;
                 if (shotObject != null)
                 {
-                    var projectile = shotObject.gameObject.GetComponent<Projectile>();
+                    var projectile = shotObject.GetComponent<Projectile>();
                     projectile.BallColor = nextBallColor;
                     shotObject.renderer.material.mainTexture = nextTexture;
                     shotObject.rigidbody.AddForce(transform.forward * ShotForce);

@@ -17,8 +17,6 @@ namespace Project01.Assets.Scripts.Models {
         private History() {
             IsFirstRun = true;
 
-            var c = this;
-
             var s = new List<Scenario>();
             s.Add(new Scenario() {Id = 0, Name = "Eve", IsEnabled = true, TotalColors = 3});
             s.Add(new Scenario() {Id = 1, Name = "Sarah", IsEnabled = false, TotalColors = 3});
@@ -51,7 +49,7 @@ namespace Project01.Assets.Scripts.Models {
             s.Add(new Scenario() {Id = 28, Name = "Noelia", IsEnabled = false, TotalColors = 5});
             s.Add(new Scenario() {Id = 29, Name = "Katrina", IsEnabled = false, TotalColors = 5});
 
-            c.scenarios = s;
+            scenarios = s;
         }
 
         internal bool IsFirstRun { get; set; }

@@ -285,8 +285,7 @@ namespace Project01.Assets.Scripts.Views
 			
 			if(button == difficultyLevelChanger)
 			{
-				var level = (difficultySetting + 1) % 3;
-				difficultySetting = level;
+				difficultySetting = (difficultySetting + 1) % 3;
 				isUpdateScreenNeeded = true;
 			}
 		}

@@ -7,10 +7,6 @@ using Project01.Assets.Scripts.Models;
 using SmartLocalization;
 using UnityEngine;
 using static UnityEngine.Object;
-using Color = UnityEngine.Color;
-using Constants = Project01.Assets.Scripts.Models.Constants;
-using Debug = UnityEngine.Debug;
-using ResourcesLoader = Project01.Assets.Scripts.Controllers.ResourcesLoader;
 
 namespace Project01.Assets.Scripts.Views
 {

@@ -206,7 +206,7 @@ namespace Project01.Assets.Scripts.Views
 			// hit points, bonus hits, time bonus and difficulty rows sit 2 to 5 separators below,
 			// plus 8 units; the total sits 6 separators below, plus 12. With heightOffset 300 and
 			// separator 30, the hit points row is at 232 and the total at 108.
-			this.separator = this.statsLabel.textRect.height * 1;
+			this.separator = this.statsLabel.textRect.height;
 			// The level label below shows PlayingScenario.Id plus one, so Id 0 is displayed as
 			// level 1.
 			var heightOffset = this.statsLabel.y;

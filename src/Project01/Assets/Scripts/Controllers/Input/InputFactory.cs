@@ -1,4 +1,3 @@
-using Project01.Assets.Scripts.Controllers.Input;
 namespace Project01.Assets.Scripts.Controllers.Input
 {
     internal static class InputFactory

@@ -1,4 +1,3 @@
-using Project01.Assets.Scripts.Controllers.Input;
 namespace Project01.Assets.Scripts.Controllers.Input
 {
     using Project01.Assets.Scripts.Models;

@@ -31,7 +31,7 @@ namespace Project01.Assets.Scripts.Models.Factories
                 default:
                     _fallingObject = Object.Instantiate(Resources.Load(Constants.FallingBonusPrefab), transform.position, transform.rotation) as GameObject;
 
-                    if(_fallingObject != null) _fallingObject.GetComponent<Project01.Assets.Scripts.Controllers.Bonus>().BonusType = bonus;
+                    if(_fallingObject != null) _fallingObject.GetComponent<Bonus>().BonusType = bonus;
             
                     break;
             }

@@ -53,9 +53,7 @@ namespace Project01.Assets.Scripts.Models.Factories
                     break;
             }
 
-            var o = Object.Instantiate(Resources.Load(prefabPath), transform.position, transform.rotation) as GameObject;
-
-            return o;
+            return Object.Instantiate(Resources.Load(prefabPath), transform.position, transform.rotation) as GameObject;
 
         }
     }

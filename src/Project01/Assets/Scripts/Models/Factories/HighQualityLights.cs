@@ -7,14 +7,10 @@ namespace Project01.Assets.Scripts.Models.Factories
 
         public HighQualityLights(int trackNumber) : base(trackNumber)
         {
-            GameObject lights;
-
             if(LightsPrefab == null)
             {
 
-                lights = AssignLights();
-                
-                LightsPrefab = lights;
+                LightsPrefab = AssignLights();
 
             }
         }
