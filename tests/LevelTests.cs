@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Project01.Tests
 {
-    /// <summary>A level played on the composed level objects, the physics engine's part delivered by hand (J9 to J18, J20).</summary>
+    /// <summary>A level played on the composed level objects, the physics engine's part delivered by hand.</summary>
     public class LevelTests : GameTest
     {
         /// <summary>The carts' and falling bonuses' roots.</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Project01.Tests
 {
-    /// <summary>The small scripts that the level objects carry, and the tasks (J21 to J23, J25).</summary>
+    /// <summary>The small scripts that the level objects carry, and the tasks.</summary>
     public class ObjectTests : GameTest
     {
         private static Material Face(GameObject cart)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Project01.Tests
 {
-    /// <summary>The rules that the jobs rest on (J19 and the rest).</summary>
+    /// <summary>The rules that the game rests on, and its saved progress.</summary>
     public class RulesTests : GameTest
     {
         [Theory]

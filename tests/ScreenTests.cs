@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Project01.Tests
 {
-    /// <summary>The menus, driven by the host's taps (J1 to J8, J24).</summary>
+    /// <summary>The menus, driven by the host's taps.</summary>
     public class ScreenTests : GameTest
     {
         [Fact]
