@@ -30,7 +30,7 @@ namespace Project01.Assets.Scripts.Controllers
         };
 
 
-        private static int _maxColorsToUse = 5;
+        private static int _maxColorsToUse = Constants.MaxColors;
 
         public static int MaxColorsToUse
         {
